@@ -59,7 +59,7 @@ namespace Elroto.Tools.SystemCheck
             switch(e.ModelChangeHint)
             {
                 //---------------------------------------------------
-                case TModelChangeHint.AppState:
+                case TModelChangeHint.AppStateChanged:
                     // Only the AppState hint is handled and every other hint is ignored; the new
                     // state is read from the model, not from the event arguments.
                     UpdateButtons(Presenter.Model.CurrentAppState);         // Update the buttons to new state

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Elroto.Tools.SystemCheck.Misc;
 using Elroto.Tools.SystemCheck.Query.WMI;
-using Elroto.Tools.SystemCheck.Model.SystemInfo;
-using Elroto.Tools.SystemCheck.Model.SystemRequirements.Helper;
 
 namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
 {

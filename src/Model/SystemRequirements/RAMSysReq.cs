@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Elroto.Tools.SystemCheck.Misc;
 using Elroto.Tools.SystemCheck.Query.WMI;
 using Elroto.Tools.SystemCheck.TextCatalog;
-using Elroto.Tools.SystemCheck.Model.SystemRequirements.Helper;
-using Elroto.Tools.SystemCheck.Model.SystemInfo;
 
 namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
 {
