@@ -41,22 +41,32 @@ namespace Interop.NoahVersion
 
         public void GetNoahServerVersionMS(ref int ms)
         {
-            ms = (_serverVersion.Major << 16) | _serverVersion.Minor;
+            ms = MostSignificantWord(_serverVersion);
         }
 
         public void GetNoahServerVersionLS(ref int ls)
         {
-            ls = (Math.Max(_serverVersion.Build, 0) << 16) | Math.Max(_serverVersion.Revision, 0);
+            ls = LeastSignificantWord(_serverVersion);
         }
 
         public void GetNoahClientVersionMS(ref int ms)
         {
-            ms = (_clientVersion.Major << 16) | _clientVersion.Minor;
+            ms = MostSignificantWord(_clientVersion);
         }
 
         public void GetNoahClientVersionLS(ref int ls)
         {
-            ls = (Math.Max(_clientVersion.Build, 0) << 16) | Math.Max(_clientVersion.Revision, 0);
+            ls = LeastSignificantWord(_clientVersion);
+        }
+
+        private static int MostSignificantWord(Version version)
+        {
+            return (version.Major << 16) | version.Minor;
+        }
+
+        private static int LeastSignificantWord(Version version)
+        {
+            return (Math.Max(version.Build, 0) << 16) | Math.Max(version.Revision, 0);
         }
     }
 }
