@@ -204,12 +204,13 @@ namespace Elroto.Tools.SystemCheck
 
                 //--------------------------------------------
                 case TAppState.Running:
-                // In all three later states the left button gets the btnCancel text, and its
-                // Visible and Enabled flags are left as they were.
+                // In all three later states the left button gets the text UpdateButtons gives it,
+                // btnExport when Done and btnCancel before, and its Visible and Enabled flags are
+                // left as they were.
                 case TAppState.Cancelling:
                 case TAppState.Done:
                     btnExit.Text = TextCatalogProvider.Instance.GetTranslatedText("btnExit");
-                    btnLeft.Text = TextCatalogProvider.Instance.GetTranslatedText("btnCancel");
+                    btnLeft.Text = TextCatalogProvider.Instance.GetTranslatedText(Presenter.Model.CurrentAppState == TAppState.Done ? "btnExport" : "btnCancel");
                     break;
 
                 //--------------------------------------------
@@ -230,8 +231,14 @@ namespace Elroto.Tools.SystemCheck
         /// </summary>
         private void AddViewToMainPanel(Control currView)
         {
-            // Clear panel from any controls 
+            // Clear panel from any controls and dispose the views removed
+            Control[] oldViews = new Control[this.pnlMain.Controls.Count];
+            this.pnlMain.Controls.CopyTo(oldViews, 0);
             this.pnlMain.Controls.Clear();
+            foreach (Control oldView in oldViews)
+            {
+                oldView.Dispose();
+            }
 
             // Add the new view to the panel and dock it
             if (currView != null)

@@ -85,7 +85,17 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectSearcher
+    /// <summary>
+    /// Holds no handle, so Dispose has nothing to release.
+    /// </summary>
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
+    {
+        public void Dispose()
+        {
+        }
+    }
+
+    public class ManagementObjectSearcher : IDisposable
     {
         private const string RepositoryVariable = "WMI_REPOSITORY";
 
@@ -105,7 +115,7 @@ namespace System.Management
         /// <summary>
         /// The instances of the queried class that match the WHERE condition, if there is one.
         /// </summary>
-        public List<ManagementObject> Get()
+        public ManagementObjectCollection Get()
         {
             if (!string.Equals(_scope, @"root\CIMV2", StringComparison.OrdinalIgnoreCase))
             {
@@ -118,7 +128,7 @@ namespace System.Management
                 throw new ManagementException("Invalid query");
             }
 
-            var result = new List<ManagementObject>();
+            var result = new ManagementObjectCollection();
             foreach (XmlElement instance in LoadRepository().DocumentElement.SelectNodes("*"))
             {
                 if (!string.Equals(instance.Name, query.Groups["class"].Value, StringComparison.OrdinalIgnoreCase))
@@ -135,6 +145,10 @@ namespace System.Management
             }
 
             return result;
+        }
+
+        public void Dispose()
+        {
         }
 
         private static XmlDocument LoadRepository()

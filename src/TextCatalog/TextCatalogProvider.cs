@@ -54,8 +54,10 @@ namespace Elroto.Tools.SystemCheck.TextCatalog
 
                     if (_instance == null)
                     {
-                        _instance = new TextCatalogProvider();
-                        _instance.LoadTextCatalogFromResource();
+                        // Kept only once the catalog has loaded, so a failed load is tried again.
+                        TextCatalogProvider instance = new TextCatalogProvider();
+                        instance.LoadTextCatalogFromResource();
+                        _instance = instance;
                     }
                 }
                 finally

@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NUnit.Framework;
 
 using Elroto.Tools.SystemCheck.Model;
+using Elroto.Tools.SystemCheck.TextCatalog;
 using Elroto.Tools.SystemCheck.UserControls;
 using Elroto.Tools.SystemCheck.Views.Implementations;
 
@@ -32,6 +34,7 @@ namespace Elroto.Tools.SystemCheck.Tests
         public void TearDown()
         {
             _form.Dispose();
+            TextCatalogProvider.Instance.ChangeLanguageTo(CultureInfo.GetCultureInfo("en"));
         }
 
         private Button Button(string name)
@@ -87,6 +90,11 @@ namespace Elroto.Tools.SystemCheck.Tests
             Assert.IsFalse(_model.DetectionCanceled);
             Assert.AreEqual("Export", Button("btnLeft").Text);
             Assert.IsTrue(Button("btnExit").Enabled);
+
+            // A language switch after the run keeps the result that is shown and the export button.
+            TextCatalogProvider.Instance.ChangeLanguageTo(CultureInfo.GetCultureInfo("de"));
+            StringAssert.StartsWith("Pr\u00fcfung fehlgeschlagen", TestEnvironment.Field<Label>(view, "lblResult").Text);
+            Assert.AreEqual("Exportieren", Button("btnLeft").Text);
         }
 
         [Test]

@@ -83,7 +83,7 @@ namespace Elroto.Tools.SystemCheck.Tests
             var ids = new List<string>
             {
                 "btnStart", "btnCancel", "btnExport", "btnExit", "lblLanguage", "txtEULA", "txtUnsupportedOS",
-                "txtMissingCodeAccessPermissions", "lblTitle", "lblOverallProgress", "lblResult.OK", "lblResult.ok",
+                "txtMissingCodeAccessPermissions", "lblTitle", "lblOverallProgress", "lblResult.OK",
                 "lblResult.Error", "lblResult.Cancelled", "ctrlListView.Status", "Detection.failed",
                 "Detection.notAvailable", "export.hostName", "export.user", "export.date", "export.time",
                 "export.version", "export.dotnetver", "export.overallStatus", "export.error", "export.title",

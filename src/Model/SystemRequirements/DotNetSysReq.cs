@@ -103,9 +103,10 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
             {
                 bool isClientProfile = clientProfileKeyName.Equals(cClient, StringComparison.InvariantCultureIgnoreCase);
 
-                // This subkey is passed on without being disposed.
-                RegistryKey clientProfileRegistryKey = versionRegistryKey.OpenSubKey(clientProfileKeyName);
-                AddDotNetEntityWhenInstalled(res, netVersion, clientProfileRegistryKey, isClientProfile);
+                using (RegistryKey clientProfileRegistryKey = versionRegistryKey.OpenSubKey(clientProfileKeyName))
+                {
+                    AddDotNetEntityWhenInstalled(res, netVersion, clientProfileRegistryKey, isClientProfile);
+                }
             }
         }
 

@@ -83,8 +83,9 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
                 return TStatus.Unknown;
             }
 
-            // RelevantEntities always returns one element, which is null when no disk had non-null
-            // free space above zero; the as-cast then yields null and the result is Error.
+            // With detected disks RelevantEntities returns one element, which is null when no disk
+            // had non-null free space above zero; the as-cast then yields null and the result is
+            // Error.
             HDEntity entity = this.RelevantEntities[0] as HDEntity;
             if (entity == null)
             {
@@ -133,8 +134,12 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
                     }
                 }
 
-                // The entry is added even when it is null, so Count is never zero here.
-                retVal.Add(relevantEntity);
+                // With detected disks the entry is added even when it is null; with none the list
+                // stays empty.
+                if (this.DetectedEntities.Count > 0)
+                {
+                    retVal.Add(relevantEntity);
+                }
 
                 return retVal;
             }

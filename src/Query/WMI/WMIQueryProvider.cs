@@ -35,10 +35,10 @@ namespace Elroto.Tools.SystemCheck.Query.WMI
             {
                 // The root\CIMV2 namespace is fixed, so only classes in that namespace can be
                 // queried.
-                ManagementObjectSearcher wmiSearcher =
-                    new ManagementObjectSearcher(@"root\CIMV2", query);
-
-                foreach (ManagementObject queryObj in wmiSearcher.Get())
+                using (ManagementObjectSearcher wmiSearcher =
+                    new ManagementObjectSearcher(@"root\CIMV2", query))
+                using (ManagementObjectCollection queryObjs = wmiSearcher.Get())
+                foreach (ManagementObject queryObj in queryObjs)
                 {
                     // Each object is disposed once its attributes have been copied into the
                     // WMIEntity.

@@ -195,9 +195,12 @@ namespace Elroto.Tools.SystemCheck.Views.Implementations
         {
             lblTitle.Text = TextCatalogProvider.Instance.GetTranslatedText(this.lblTitle.Name);
             lblOverallProgress.Text = TextCatalogProvider.Instance.GetTranslatedText(this.lblOverallProgress.Name);
-            // Resets the result text to the translated OK key, even when a failed or cancelled
-            // result is showing.
-            lblResult.Text = TextCatalogProvider.Instance.GetTranslatedText(this.lblResult.Name + ".ok");
+            // The result panel shows only once the model is Done; its text is then read again
+            // for the result that is showing.
+            if (Presenter.Model.CurrentAppState == TAppState.Done)
+            {
+                ShowResultPanel(Presenter.Model.DetectionCanceled, Presenter.Model.OverallStatus);
+            }
 
             ctrlListView.Columns[(int)TColumnHeader.SystemRequirement].Text = TextCatalogProvider.Instance.GetTranslatedText(this.ctrlListView.Name + "." + TColumnHeader.SystemRequirement);
             ctrlListView.Columns[(int)TColumnHeader.Recommended].Text = TextCatalogProvider.Instance.GetTranslatedText(this.ctrlListView.Name + "." + TColumnHeader.Recommended);
