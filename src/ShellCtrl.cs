@@ -87,7 +87,7 @@ namespace Elroto.Tools.SystemCheck
         private void Shell_Load(object sender, EventArgs e)
         {
             // Add the version number to the header
-            this.lblVersion.Text = "2.0.0";
+            this.lblVersion.Text = VersionInfo.cProductVersion;
 
             // The shell must subscribe to model events
             _presenter.Model.ModelChangedEvent += new EventHandler<ModelChangedEventArgs>(Model_ModelChangedEvent);

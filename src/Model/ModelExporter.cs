@@ -120,8 +120,8 @@ namespace Elroto.Tools.SystemCheck.Model {
 			                               Environment.UserDomainName, Environment.UserName));
 			nvl.AddAttribute(TextCatalogProvider.Instance.GetDefaultText("export.date"), DateTime.Now.ToShortDateString());
 			nvl.AddAttribute(TextCatalogProvider.Instance.GetDefaultText("export.time"), DateTime.Now.ToShortTimeString());
-			// The version shown here is fixed text and does not come from the assembly.
-			nvl.AddAttribute(TextCatalogProvider.Instance.GetDefaultText("export.version"), "Version 2.0.0");
+			// The same product version text as the assembly's informational version.
+			nvl.AddAttribute(TextCatalogProvider.Instance.GetDefaultText("export.version"), VersionInfo.cProductVersionInfo);
             nvl.AddAttribute(TextCatalogProvider.Instance.GetDefaultText("export.dotnetver"), Environment.Version);
              // Overall status is printed with the default text, matching the detail section
              // headers.

@@ -20,12 +20,12 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
         /// <summary>
         /// define the lower freespace requirement
         /// </summary>
-        private const double REQ_LOWER_FREESPACE = 3.221225472E9;  // 3GB
+        private const double REQ_LOWER_FREESPACE = 3 * HDEntity.GIGA_BYTE;  // 3GB
 
         /// <summary>
         /// define the upper freespace requirement
         /// </summary>
-        private const double REQ_UPPER_FREESPACE = 1.0737418240E10; // 10 GB
+        private const double REQ_UPPER_FREESPACE = 10 * HDEntity.GIGA_BYTE; // 10 GB
 
         #endregion
 
