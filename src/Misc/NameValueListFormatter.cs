@@ -21,8 +21,7 @@ namespace Elroto.Tools.SystemCheck.Misc {
                 for (int i = 0; i < maxNameLenght - Name.Length; i++) {
                     spaces = spaces + " ";
                 }
-                string str = string.Format("{0}:{1}{2}", Name, spaces, Value);
-                return str;
+                return string.Format("{0}:{1}{2}", Name, spaces, Value);
             }
         }
 

@@ -14,7 +14,7 @@ namespace Elroto.Tools.SystemCheck.Misc {
             try {
                 // System.Version needs two to four parts, so "1.0.0.0.0", null and non-numeric
                 // text all give null here.
-                ver = new System.Version(verStr);
+                ver = new Version(verStr);
             }
             catch (Exception) {
                 ver = null;
@@ -32,7 +32,7 @@ namespace Elroto.Tools.SystemCheck.Misc {
             // Strings that are not parseable versions are returned unchanged, so "1.2 beta" stays
             // "1.2 beta".
             string ret = verStr;
-            System.Version ver = GetVersionFromString(verStr);
+            Version ver = GetVersionFromString(verStr);
             if (ver != null) {
                 // Keeps only major and minor, so "4.7.2046.0" becomes "4.7".
                 ret = ver.ToString(2);

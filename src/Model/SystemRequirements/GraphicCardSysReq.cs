@@ -38,8 +38,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
         /// </summary>
         internal static string[] GetWmiAttributeNames()
         {
-            Array specificAttributes = Enum.GetNames(typeof (TSpecificWmiAttributes));
-            return (string[]) specificAttributes;
+            return Enum.GetNames(typeof (TSpecificWmiAttributes));
         }
 
         internal static GraphicCardEntity MapToSpecificEntity(WMIEntity wmiEntity)
@@ -155,8 +154,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
                     {
                         if (bitsPerPixel != null)
                         {
-                            if ((graphicCardEntity.CurrentBitsPerPixel <= bitsPerPixel) ||
-                                !graphicCardEntity.CurrentBitsPerPixel.HasValue || !bitsPerPixel.HasValue)
+                            if (graphicCardEntity.CurrentBitsPerPixel <= bitsPerPixel)
                             {
                                 continue;
                             }

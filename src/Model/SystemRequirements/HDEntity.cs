@@ -58,8 +58,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
 
         internal static string[] GetWmiAttributeNames()
         {
-            Array specificAttributes = Enum.GetNames(typeof(TSpecificWmiAttributes));
-            return (string[])specificAttributes;
+            return Enum.GetNames(typeof(TSpecificWmiAttributes));
         }
 
         internal static HDEntity MapToSpecificEntity(WMIEntity wmiEntity)

@@ -86,9 +86,9 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
 
                 // Each 32-bit word packs two 16-bit parts, high half first: ms 0x00030007 gives
                 // 3.7.
-                var ms1_16 = (short)((int)ms >> 16);
+                var ms1_16 = (short)(ms >> 16);
                 var ms1_0 = (short)ms;
-                var ls1_16 = (short)((int)ls >> 16);
+                var ls1_16 = (short)(ls >> 16);
                 var ls1_0 = (short)ls;
 
                 var noahEntity = new NOAHEntity

@@ -33,8 +33,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
         /// </summary>
         internal static string[] GetWmiAttributeNames()
         {
-            Array specificAttributes = Enum.GetNames(typeof (TSpecificWmiAttributes));
-            return (string[]) specificAttributes;
+            return Enum.GetNames(typeof (TSpecificWmiAttributes));
         }
 
         internal static SoundCardEntity MapToSpecificEntity(WMIEntity wmiEntity)
