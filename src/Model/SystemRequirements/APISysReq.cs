@@ -35,7 +35,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements {
     class APISysReq : SystemRequirementBase {
         private ElrotoTargetSysReq _elrotoTargetSysReq { get; set; }
         private HIPROSysReq _hiProSysReq { get; set; }
-        private NOAHLinkSysReq _nohaLinkSysReq { get; set; }
+        private NOAHLinkSysReq _noahLinkSysReq { get; set; }
         private BluetoothSysReq _bluetoothSysReq { get; set; }
       
 
@@ -43,7 +43,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements {
             : base(model, systemRequirementId) {
             _elrotoTargetSysReq = null;
             _hiProSysReq = null;
-            _nohaLinkSysReq = null;
+            _noahLinkSysReq = null;
             _bluetoothSysReq = null;
         }
 
@@ -54,7 +54,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements {
         protected override void Detect() {
             _elrotoTargetSysReq = Model.GetSystemRequirement(TSystemRequirementId.ElrotoTarget) as ElrotoTargetSysReq;
             _hiProSysReq = Model.GetSystemRequirement(TSystemRequirementId.HIPRO) as HIPROSysReq;
-            _nohaLinkSysReq = Model.GetSystemRequirement(TSystemRequirementId.NOAHLink) as NOAHLinkSysReq;
+            _noahLinkSysReq = Model.GetSystemRequirement(TSystemRequirementId.NOAHLink) as NOAHLinkSysReq;
             _bluetoothSysReq = Model.GetSystemRequirement(TSystemRequirementId.Bluetooth) as BluetoothSysReq;
             ElrotoAPIEntity te = new ElrotoAPIEntity();
             // NOAHlink only counts when Bluetooth is also fulfilled; any one of the other
@@ -77,7 +77,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements {
         /// </summary>
         bool HasICube2 { get { return (_elrotoTargetSysReq != null) && _elrotoTargetSysReq.HasICube2; } }
         bool HasICube { get { return (_elrotoTargetSysReq != null) && _elrotoTargetSysReq.HasICube; } }
-        bool HasNoahLink { get { return (_nohaLinkSysReq != null) && _nohaLinkSysReq.IsFullfilled; } }
+        bool HasNoahLink { get { return (_noahLinkSysReq != null) && _noahLinkSysReq.IsFullfilled; } }
         bool HasHIPRO { get { return (_hiProSysReq != null) && _hiProSysReq.IsFullfilled; } }
         bool HasBluetooth { get { return (_bluetoothSysReq != null) && _bluetoothSysReq.IsFullfilled; } }
     }

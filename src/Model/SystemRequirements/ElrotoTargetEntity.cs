@@ -21,10 +21,10 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
         }
         internal static ElrotoTargetEntity Create(Version elrotoTargetVersion)
         {
-            ElrotoTargetEntity ano = new ElrotoTargetEntity();
-            ano.ElrotoTargetVersion = elrotoTargetVersion;
+            ElrotoTargetEntity entity = new ElrotoTargetEntity();
+            entity.ElrotoTargetVersion = elrotoTargetVersion;
             
-            return ano;
+            return entity;
         }
 
         public override string DetectionText

@@ -161,8 +161,8 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
             if (RelevantEntities.Count > 0)
             {
                 // relevant and detected entity list is for this requirement identical
-                ElrotoTargetEntity ote = (ElrotoTargetEntity)RelevantEntities[0];
-                Version targetFileVersion = ote.ElrotoTargetVersion;
+                ElrotoTargetEntity elrotoTargetEntity = (ElrotoTargetEntity)RelevantEntities[0];
+                Version targetFileVersion = elrotoTargetEntity.ElrotoTargetVersion;
                 if (targetFileVersion != null)
                 {
                     if (targetFileVersion >= fileVersion)

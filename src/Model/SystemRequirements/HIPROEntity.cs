@@ -28,9 +28,9 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
         {
             get
             {
-                NameValueListFormatter nnf = new NameValueListFormatter();
-                nnf.AddAttribute("ReadyForProgramming", ReadyForProgramming.ToString());
-                return nnf.GetAsPrettyText();
+                NameValueListFormatter nvlf = new NameValueListFormatter();
+                nvlf.AddAttribute("ReadyForProgramming", ReadyForProgramming.ToString());
+                return nvlf.GetAsPrettyText();
             }
         }
     }

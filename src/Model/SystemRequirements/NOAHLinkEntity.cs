@@ -26,12 +26,12 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
         {
             get
             {
-                NameValueListFormatter nnf = new NameValueListFormatter();
+                NameValueListFormatter nvlf = new NameValueListFormatter();
                 if (NOAHLinkFileVersion != null)
                 {
-                    NOAHLinkFileVersion.AddToNameValueListFormatter("NOAHLink File Version", nnf);
+                    NOAHLinkFileVersion.AddToNameValueListFormatter("NOAHLink File Version", nvlf);
                 }
-                return nnf.GetAsPrettyText();
+                return nvlf.GetAsPrettyText();
             }
         }
     }

@@ -74,30 +74,30 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
             {
                 IVersion version = new VersionClass();
 
-                int ms = 0;
-                int ls = 0;
-                version.GetNoahServerVersionMS(ref ms);
-                version.GetNoahServerVersionLS(ref ls);
+                int msServer = 0;
+                int lsServer = 0;
+                version.GetNoahServerVersionMS(ref msServer);
+                version.GetNoahServerVersionLS(ref lsServer);
 
-                int ms2 = 0;
-                int ls2 = 0;
-                version.GetNoahClientVersionMS(ref ms2);
-                version.GetNoahClientVersionLS(ref ls2);
+                int msClient = 0;
+                int lsClient = 0;
+                version.GetNoahClientVersionMS(ref msClient);
+                version.GetNoahClientVersionLS(ref lsClient);
 
-                // Each 32-bit word packs two 16-bit parts, high half first: ms 0x00030007 gives
-                // 3.7.
-                var ms1_16 = (short)(ms >> 16);
-                var ms1_0 = (short)ms;
-                var ls1_16 = (short)(ls >> 16);
-                var ls1_0 = (short)ls;
+                // Each 32-bit word packs two 16-bit parts, high half first: msServer 0x00030007
+                // gives 3.7.
+                var major = (short)(msServer >> 16);
+                var minor = (short)msServer;
+                var build = (short)(lsServer >> 16);
+                var revision = (short)lsServer;
 
                 var noahEntity = new NOAHEntity
                                      {
-                                         Version = new Version(ms1_16, ms1_0, ls1_16, ls1_0),
-                                         RawLSServer = ls,
-                                         RawMSServer = ms,
-                                         RawLSClient = ls2,
-                                         RawMSClient = ms2,
+                                         Version = new Version(major, minor, build, revision),
+                                         RawLSServer = lsServer,
+                                         RawMSServer = msServer,
+                                         RawLSClient = lsClient,
+                                         RawMSClient = msClient,
                                      };
 
                 DetectedEntities.Add(noahEntity);

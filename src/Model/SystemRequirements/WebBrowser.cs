@@ -64,10 +64,10 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
 
             if (!string.IsNullOrEmpty(executableFilePath))
             {
-                SCFileVersionInfo sCFileVersionInfo = SCFileVersionInfo.GetFileVersionInfo(executableFilePath);
-                if (sCFileVersionInfo != null)
+                SCFileVersionInfo scFileVersionInfo = SCFileVersionInfo.GetFileVersionInfo(executableFilePath);
+                if (scFileVersionInfo != null)
                 {
-                    var webBrowserEntity = new WebBrowserEntity { SCFileVersionBrowser = sCFileVersionInfo };
+                    var webBrowserEntity = new WebBrowserEntity { SCFileVersionBrowser = scFileVersionInfo };
                     DetectedEntities.Add(webBrowserEntity);
                 }
             }

@@ -66,13 +66,13 @@ namespace Elroto.Tools.SystemCheck.Views.Implementations
         {
             SCModel model = Presenter.Model;
 
-            foreach (SystemRequirementBase _sysReq in model.AllSystemRequirements)
+            foreach (SystemRequirementBase sysReq in model.AllSystemRequirements)
             {
-                ListViewItem lvItem = ctrlListView.Items.Add(_sysReq.DescriptionUI);
+                ListViewItem lvItem = ctrlListView.Items.Add(sysReq.DescriptionUI);
                 // The Tag holds the requirement id; GetListViewItemByKey unboxes it, so every row
                 // must carry a TSystemRequirementId here.
-                lvItem.Tag = _sysReq.Id;
-                MapSysReqItemToUIItem(_sysReq, lvItem);
+                lvItem.Tag = sysReq.Id;
+                MapSysReqItemToUIItem(sysReq, lvItem);
             }
             ResizeColumns();
         }
@@ -84,10 +84,10 @@ namespace Elroto.Tools.SystemCheck.Views.Implementations
         {
             ListViewItem viewItem = null;
 
-            foreach (ListViewItem _listViewItem in ctrlListView.Items)
-                if ((TSystemRequirementId)_listViewItem.Tag == key)
+            foreach (ListViewItem listViewItem in ctrlListView.Items)
+                if ((TSystemRequirementId)listViewItem.Tag == key)
                 {
-                    viewItem = _listViewItem;
+                    viewItem = listViewItem;
                     break;
                 }
 
