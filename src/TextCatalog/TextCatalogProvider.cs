@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Globalization;
-using System.Threading;             // Multi-threading & -processing (Monitor)
 
 using Elroto.Tools.SystemCheck.Properties;
 
@@ -45,27 +44,14 @@ namespace Elroto.Tools.SystemCheck.TextCatalog
         {
             get
             {
-                bool gotLock = false;
-
-                try
+                lock (_sLock)
                 {
-                    //request for the lock
-                    Monitor.Enter(_sLock, ref gotLock);
-
                     if (_instance == null)
                     {
                         // Kept only once the catalog has loaded, so a failed load is tried again.
                         TextCatalogProvider instance = new TextCatalogProvider();
                         instance.LoadTextCatalogFromResource();
                         _instance = instance;
-                    }
-                }
-                finally
-                {
-                    //we should release lock if acquisition has been successful
-                    if (gotLock)
-                    {
-                        Monitor.Exit(_sLock);
                     }
                 }
 

@@ -65,8 +65,7 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
                     {
                         if (IsVersionKeyName(versionKeyName))
                         {
-                            RegistryKey versionRegistryKey = ndpRegKey.OpenSubKey(versionKeyName);
-                            try
+                            using (RegistryKey versionRegistryKey = ndpRegKey.OpenSubKey(versionKeyName))
                             {
                                 Version netVersion = ConvertVersionKeyNameToVersion(versionKeyName);
                                 // The v4 profile entries are used only when no 4.5 or later
@@ -87,7 +86,6 @@ namespace Elroto.Tools.SystemCheck.Model.SystemRequirements
                                         AddDotNetEntityWhenInstalled(result, netVersion, versionRegistryKey);
                                     }
                             }
-                            finally { if (versionRegistryKey != null) versionRegistryKey.Dispose(); }
                         }
                     }
                 }
